@@ -1,0 +1,318 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+
+namespace PlistData
+{
+    /// <summary>
+    /// Integer 2D pair read from plist strings such as {x,y}.
+    /// </summary>
+    class Vector2
+    {
+        public int x;
+        public int y;
+
+        public static void logMyself(Vector2 rt)
+        {
+            Console.WriteLine("x :  " + rt.x + "   y: " + rt.y);
+        }
+    }
+
+    /// <summary>
+    /// Rectangle stored as its top-left point plus a size.
+    /// </summary>
+    class XRect
+    {
+        public XRect()
+        {
+            srcPoint = new Vector2();
+        }
+
+        public Vector2 srcPoint;
+        public int width;
+        public int height;
+
+        public static void logMyself(XRect rt)
+        {
+            Console.WriteLine("srcPoint :  " + rt.srcPoint.x + "  " + rt.srcPoint.y);
+            Console.WriteLine("width :  " + rt.width);
+            Console.WriteLine("height :  " + rt.height);
+        }
+    }
+    /// <summary>
+    /// Result of parsing one sprite sheet: a frame list and the sheet metadata.
+    /// </summary>
+    class Farames
+    {
+        public Farames()
+        {
+            frames = new List<Frame>();
+            metadata = new Metadata();
+        }
+        public List<Frame> frames;
+        public Metadata metadata;
+    };
+
+    /// <summary>
+    /// One sprite frame. The constructor fills every part, so the parser can write fields without
+    /// null checks.
+    /// </summary>
+    class Frame
+    {
+        public Frame()
+        {
+            frameRect = new XRect();
+            offset = new Vector2();
+            sourceColorRect = new XRect();
+            sourceSize = new Vector2();
+        }
+        public int id;
+        public string name;
+        public XRect frameRect;
+        public Vector2 offset;
+        public bool rotated;
+        public XRect sourceColorRect;
+        public Vector2 sourceSize;
+    }
+
+    class Metadata
+    {
+        public Metadata()
+        {
+            size = new Vector2();
+        }
+        public int format;
+        public string realTextureFileName;
+        public Vector2 size;
+        public string textureFileName;
+    };
+
+    class plistParse
+    {
+        /// <summary>
+        /// Reads nested brace strings. "{{2,4},{30,40}}" gives (2,4) and (30,40). A pair is emitted
+        /// only at a closing brace after a number. Spaces and other characters are skipped. A
+        /// closing brace after one number throws on vector2Int[1].
+        /// </summary>
+        private static void parseParentheses(string str, List<Vector2> vectors)
+        {
+            List<int> vector2Int = new List<int>();
+            string s = "";
+            for (int i = 0; i < str.Length; i++)
+            {
+                if (str[i] == '{')
+                {
+                    continue;
+                }
+                else if (str[i] == ',')
+                {
+                    if (s != "")
+                    {
+                        vector2Int.Add(Convert.ToInt32(s));
+                        s = "";
+                    }
+                    continue;
+                }
+                else if (str[i] >= '0' && str[i] <= '9')
+                {
+                    s += str[i];
+                    continue;
+                }
+                else if (str[i] == '-')
+                {
+                    // A minus sign is kept wherever it appears. A misplaced one makes
+                    // Convert.ToInt32 throw.
+                    s += str[i];
+                }
+                else if (str[i] == '}')
+                {
+                    if (s != "")
+                    {
+                        vector2Int.Add(Convert.ToInt32(s));
+                        s = "";
+                        Vector2 vc = new Vector2();
+                        vc.x = vector2Int[0];
+                        vc.y = vector2Int[1];
+                        vectors.Add(vc);
+                        vector2Int.Clear();
+                    }
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Reads a sprite-sheet plist. The first dict under the root is taken as frames and the
+        /// next as metadata. Values are assigned by position, not by key name.
+        /// </summary>
+        public static Farames XParsePlist(String fliename)
+        {
+            Farames farames = new Farames();
+            XmlDocument doc = new XmlDocument();
+            // With no resolver, external DTDs and entities are not fetched.
+            doc.XmlResolver = null;
+            doc.Load(fliename);
+            XmlNodeList nodeList = doc.GetElementsByTagName("dict");
+            XmlNodeList xnl2 = nodeList[0].ChildNodes;
+            int i = 0;
+            foreach (XmlNode xn2 in xnl2)
+            {
+                if (i == 0)
+                {
+                    if (xn2.Name == "dict")
+                    {
+                        i = 1;
+                        XmlNodeList frames = xn2.ChildNodes;
+                        int value = 0;
+                        Frame fr = null;
+                        foreach (XmlNode xmlnode in frames)
+                        {
+                            // Plist dicts alternate key and value, so even children are frame
+                            // names and odd children are frame dicts.
+                            if (value % 2 == 0)
+                            {
+                                fr = new Frame();
+                                fr.name = xmlnode.InnerText;
+                                Console.WriteLine(fr.name);
+                            }
+                            else
+                            {
+                                XmlNodeList framesdict = xmlnode.ChildNodes;
+                                int valued = 0;
+                                bool bXRect = false;
+                                int key = 0;
+                                foreach (XmlNode xmldictkey in framesdict)
+                                {
+                                    if (valued % 2 == 0)
+                                    {
+                                        string InnerText = xmldictkey.InnerText;
+                                        // The key before a value marks whether it is the rotated
+                                        // flag. rotated is read from the value element's tag name.
+                                        if (InnerText == "rotated")
+                                        {
+                                            bXRect = true;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (bXRect)
+                                        {
+                                            bXRect = false;
+                                            if (xmldictkey.Name == "false")
+                                            {
+                                                fr.rotated = false;
+                                                Console.WriteLine("false");
+                                            }
+                                            else
+                                            {
+                                                fr.rotated = true;
+                                                Console.WriteLine("true");
+                                            }
+                                        }
+                                        else
+                                        {
+                                            List<Vector2> vector2Int = new List<Vector2>();
+                                            // key counts non-rotated values only, in the order
+                                            // frame, offset, (skipped), sourceColorRect,
+                                            // sourceSize. A plist with keys in any other order is
+                                            // read into the wrong fields.
+                                            switch (key)
+                                            {
+                                                case 0:
+                                                    parseParentheses(xmldictkey.InnerText, vector2Int);
+                                                    fr.frameRect = new XRect();
+                                                    fr.frameRect.srcPoint.x = vector2Int[0].x;
+                                                    fr.frameRect.srcPoint.y = vector2Int[0].y;
+                                                    fr.frameRect.width = vector2Int[1].x;
+                                                    fr.frameRect.height = vector2Int[1].y;
+                                                    break;
+                                                case 1:
+                                                    parseParentheses(xmldictkey.InnerText, vector2Int);
+                                                    fr.offset.x = vector2Int[0].x;
+                                                    fr.offset.y = vector2Int[0].y;
+                                                    break;
+                                                case 2:
+                                                    break;
+                                                case 3:
+                                                    parseParentheses(xmldictkey.InnerText, vector2Int);
+                                                    fr.sourceColorRect.srcPoint.x = vector2Int[0].x;
+                                                    fr.sourceColorRect.srcPoint.y = vector2Int[0].y;
+                                                    fr.sourceColorRect.width = vector2Int[1].x;
+                                                    fr.sourceColorRect.height = vector2Int[1].y;
+                                                    break;
+                                                case 4:
+                                                    parseParentheses(xmldictkey.InnerText, vector2Int);
+                                                    fr.sourceSize.x = vector2Int[0].x;
+                                                    fr.sourceSize.y = vector2Int[0].y;
+                                                    break;
+                                                default:
+                                                    break;
+                                            }
+                                            Console.WriteLine(xmldictkey.InnerText);
+                                        }
+                                        // Counted after rotated as well, so the slot numbering
+                                        // depends on where rotated sits among the keys.
+                                        ++key;
+                                    }
+                                    ++valued;
+                                }
+                                farames.frames.Add(fr);
+                            }
+                            ++value;
+                        }
+                    }
+                }
+                else if (i == 1)
+                {
+                    if (xn2.Name == "dict")
+                    {
+                        int value = 0;
+                        int mvalue = 0;
+                        XmlNodeList metadatas = xn2.ChildNodes;
+                        Metadata md = new Metadata();
+                        foreach (XmlNode xmlnode in metadatas)
+                        {
+                            if (value % 2 == 0)
+                            {
+                            }
+                            else
+                            { 
+                                // Metadata values are assigned by order: format,
+                                // realTextureFileName, size, textureFileName.
+                                switch(mvalue)
+                                {
+                                    case 0:
+                                        md.format = Convert.ToInt32(xmlnode.InnerText);
+                                        Console.WriteLine(md.format);
+                                        break;
+                                    case 1:
+                                        md.realTextureFileName = xmlnode.InnerText;
+                                        Console.WriteLine(md.realTextureFileName);
+                                        break;
+                                    case 2:
+                                        List<Vector2> vector2Int = new List<Vector2>();
+                                        parseParentheses(xmlnode.InnerText, vector2Int);
+                                        md.size.x = vector2Int[0].x;
+                                        md.size.y = vector2Int[0].y;
+                                        Console.WriteLine(xmlnode.InnerText);
+                                        break;
+                                    case 3:
+                                        md.textureFileName = xmlnode.InnerText;
+                                        Console.WriteLine(xmlnode.InnerText);
+                                        break;
+                                    default:
+                                        break;
+                                }
+                                mvalue++;
+                            }
+                            ++value;
+                        }
+                        farames.metadata = md;
+                    }
+                }
+            }
+
+            return farames;
+        }
+    }
+}
