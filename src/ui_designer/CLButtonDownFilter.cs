@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing;
+using ui_designer.ui;
 
 namespace ui_designer
 {
@@ -56,6 +57,14 @@ namespace ui_designer
                             int y = m.LParam.ToInt32() >> 16 & 0xFFFF;
                             MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 1);
                             bool b = curShowUiObj.onMouseDown(curShowUiObj, e);
+                            // The root stands for the empty screen: a press on any other node
+                            // starts dragging it.
+                            if (b && curShowUiObj.curMouseDownUiNode != curShowUiObj)
+                            {
+                                curSelectUiObj = curShowUiObj.curMouseDownUiNode;
+                                startPt = new Point(x, y);
+                                startFlag = true;
+                            }
                             if (!b)
                             {
                                 if (e.Button == MouseButtons.Left)
@@ -75,6 +84,10 @@ namespace ui_designer
                             CocosApi.setCursor(UiHelper.getInstance().CurCursorStyle);
                             int x = m.LParam.ToInt32() & 0xFFFF;
                             int y = m.LParam.ToInt32() >> 16 & 0xFFFF;
+                            if (startFlag)
+                            {
+                                curSelectUiObj.move(x, y, startPt);
+                            }
                             MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 1);
                             bool b = curShowUiObj.onMouseMove(curShowUiObj, e);
                             if (!b)
@@ -98,8 +111,8 @@ namespace ui_designer
                         {
                             int x = m.LParam.ToInt32() & 0xFFFF;
                             int y = m.LParam.ToInt32() >> 16 & 0xFFFF;
-                            // startFlag is never set true here, so moveEnd is not reached through
-                            // this path and startPt stays at zero.
+                            // Ends a drag that the press started, then clears the pressed node
+                            // so that the next move hit-tests again.
                             if (startFlag)
                             {
                                 curSelectUiObj.moveEnd(x, y, startPt, form.getPropertyGrid());
@@ -107,6 +120,7 @@ namespace ui_designer
                             startFlag = false;
                             startPt.X = 0;
                             startPt.Y = 0;
+                            curShowUiObj.curMouseDownUiNode = null;
                         }
                         break;
                     }

@@ -377,8 +377,8 @@ namespace ui_designer
         }
 
         /// <summary>
-        /// Passes the shared filter down the whole subtree. Children added after this call will not
-        /// have it.
+        /// Passes the shared filter down the whole subtree. Children added after this call get it
+        /// from addChild.
         /// </summary>
         public void setParentTopestPanel(CLButtonDownFilter panelParent)
         {
@@ -388,6 +388,22 @@ namespace ui_designer
                 XUiObject uiObject = (XUiObject)children[i];
                 uiObject.setParentTopestPanel(panelParent);
             }
+        }
+
+        /// <summary>
+        /// Appends a child, drawn above the earlier ones, with this node as its parent and this
+        /// node's filter.
+        /// </summary>
+        public void addChild(XUiObject child)
+        {
+            children.Add(child);
+            child.parent = this;
+            child.setParentTopestPanel(buttonDownFilter);
+        }
+
+        public ArrayList getChildren()
+        {
+            return children;
         }
     }
 }
