@@ -70,8 +70,9 @@ public class DesignerTests
             Assert.Equal(new[] { 110, 60 }, new[] { tableView.getXInParentTopestView(), tableView.getYInParentTopestView() });
 
             rightClickAdd(form, 300, 200, 2);
-            Assert.IsType<XMenu>(root.getChildren()[1]);
-            Assert.Equal("menu" + ((XUiObject)root.getChildren()[1]).ID, ((XUiObject)root.getChildren()[1]).Name);
+            XUiObject menu = (XUiObject)root.getChildren()[1];
+            Assert.IsType<XMenu>(menu);
+            Assert.Equal("menu" + menu.ID, menu.Name);
         }
         finally
         {

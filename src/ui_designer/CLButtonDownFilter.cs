@@ -59,9 +59,9 @@ namespace ui_designer
                             bool b = curShowUiObj.onMouseDown(curShowUiObj, e);
                             // The root stands for the empty screen: a press on any other node
                             // starts dragging it.
-                            if (b && curShowUiObj.curMouseDownUiNode != curShowUiObj)
+                            if (b && curMouseDownUiNode != curShowUiObj)
                             {
-                                curSelectUiObj = curShowUiObj.curMouseDownUiNode;
+                                curSelectUiObj = curMouseDownUiNode;
                                 startPt = new Point(x, y);
                                 startFlag = true;
                             }
@@ -120,7 +120,7 @@ namespace ui_designer
                             startFlag = false;
                             startPt.X = 0;
                             startPt.Y = 0;
-                            curShowUiObj.curMouseDownUiNode = null;
+                            curMouseDownUiNode = null;
                         }
                         break;
                     }
