@@ -56,6 +56,12 @@ public class DesignerTests
         UiForm form = showForm();
         try
         {
+            // A right click on another window, here the property grid, is not the view's.
+            Message m = Message.Create(form.propertyGrid.Handle, 0x0204, IntPtr.Zero, (IntPtr)((50 << 16) | 100));
+            Application.FilterMessage(ref m);
+            Assert.False(form.contextMenuStrip.Visible);
+            Assert.Null(form.filter.curMouseDownUiNode);
+
             XUiObject root = form.filter.CurShowUiObj;
             rightClickAdd(form, 100, 50, 0);
             XUiObject button = (XUiObject)root.getChildren()[0];

@@ -31,5 +31,10 @@ public class PlistDataTests
         Assert.Equal("hero.png", farames.metadata.realTextureFileName);
         Assert.Equal(new[] { 256, 128 }, new[] { farames.metadata.size.x, farames.metadata.size.y });
         Assert.Equal("hero.png", farames.metadata.textureFileName);
+
+        // A format 1 frame has no rotated key; each value still goes to the field its key names.
+        Frame unrotated = plistParse.XParsePlist(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data/format1.plist")).frames[0];
+        Assert.Equal(new[] { 2, 0, 30, 32 }, new[] { unrotated.sourceColorRect.srcPoint.x, unrotated.sourceColorRect.srcPoint.y, unrotated.sourceColorRect.width, unrotated.sourceColorRect.height });
+        Assert.Equal(new[] { 32, 32 }, new[] { unrotated.sourceSize.x, unrotated.sourceSize.y });
     }
 }

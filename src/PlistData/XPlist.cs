@@ -143,7 +143,7 @@ namespace PlistData
 
         /// <summary>
         /// Reads a sprite-sheet plist. The first dict under the root is taken as frames and the
-        /// next as metadata. Values are assigned by position, not by key name.
+        /// next as metadata. Each value goes to the field its key names; other keys are skipped.
         /// </summary>
         public static Farames XParsePlist(String fliename)
         {
@@ -180,12 +180,13 @@ namespace PlistData
                                 XmlNodeList framesdict = xmlnode.ChildNodes;
                                 int valued = 0;
                                 bool bXRect = false;
-                                int key = 0;
+                                string key = "";
                                 foreach (XmlNode xmldictkey in framesdict)
                                 {
                                     if (valued % 2 == 0)
                                     {
                                         string InnerText = xmldictkey.InnerText;
+                                        key = InnerText;
                                         // The key before a value marks whether it is the rotated
                                         // flag. rotated is read from the value element's tag name.
                                         if (InnerText == "rotated")
@@ -212,13 +213,12 @@ namespace PlistData
                                         else
                                         {
                                             List<Vector2> vector2Int = new List<Vector2>();
-                                            // key counts non-rotated values only, in the order
-                                            // frame, offset, (skipped), sourceColorRect,
-                                            // sourceSize. A plist with keys in any other order is
-                                            // read into the wrong fields.
+                                            // The value goes to the field its key names, so a
+                                            // frame without rotated or with other keys reads the
+                                            // same.
                                             switch (key)
                                             {
-                                                case 0:
+                                                case "frame":
                                                     parseParentheses(xmldictkey.InnerText, vector2Int);
                                                     fr.frameRect = new XRect();
                                                     fr.frameRect.srcPoint.x = vector2Int[0].x;
@@ -226,21 +226,21 @@ namespace PlistData
                                                     fr.frameRect.width = vector2Int[1].x;
                                                     fr.frameRect.height = vector2Int[1].y;
                                                     break;
-                                                case 1:
+                                                case "offset":
                                                     parseParentheses(xmldictkey.InnerText, vector2Int);
                                                     fr.offset.x = vector2Int[0].x;
                                                     fr.offset.y = vector2Int[0].y;
                                                     break;
-                                                case 2:
+                                                case "rotated":
                                                     break;
-                                                case 3:
+                                                case "sourceColorRect":
                                                     parseParentheses(xmldictkey.InnerText, vector2Int);
                                                     fr.sourceColorRect.srcPoint.x = vector2Int[0].x;
                                                     fr.sourceColorRect.srcPoint.y = vector2Int[0].y;
                                                     fr.sourceColorRect.width = vector2Int[1].x;
                                                     fr.sourceColorRect.height = vector2Int[1].y;
                                                     break;
-                                                case 4:
+                                                case "sourceSize":
                                                     parseParentheses(xmldictkey.InnerText, vector2Int);
                                                     fr.sourceSize.x = vector2Int[0].x;
                                                     fr.sourceSize.y = vector2Int[0].y;
@@ -250,9 +250,6 @@ namespace PlistData
                                             }
                                             Console.WriteLine(xmldictkey.InnerText);
                                         }
-                                        // Counted after rotated as well, so the slot numbering
-                                        // depends on where rotated sits among the keys.
-                                        ++key;
                                     }
                                     ++valued;
                                 }
@@ -267,43 +264,42 @@ namespace PlistData
                     if (xn2.Name == "dict")
                     {
                         int value = 0;
-                        int mvalue = 0;
+                        string mkey = "";
                         XmlNodeList metadatas = xn2.ChildNodes;
                         Metadata md = new Metadata();
                         foreach (XmlNode xmlnode in metadatas)
                         {
                             if (value % 2 == 0)
                             {
+                                mkey = xmlnode.InnerText;
                             }
                             else
                             { 
-                                // Metadata values are assigned by order: format,
-                                // realTextureFileName, size, textureFileName.
-                                switch(mvalue)
+                                // Each metadata value goes to the field its key names.
+                                switch(mkey)
                                 {
-                                    case 0:
+                                    case "format":
                                         md.format = Convert.ToInt32(xmlnode.InnerText);
                                         Console.WriteLine(md.format);
                                         break;
-                                    case 1:
+                                    case "realTextureFileName":
                                         md.realTextureFileName = xmlnode.InnerText;
                                         Console.WriteLine(md.realTextureFileName);
                                         break;
-                                    case 2:
+                                    case "size":
                                         List<Vector2> vector2Int = new List<Vector2>();
                                         parseParentheses(xmlnode.InnerText, vector2Int);
                                         md.size.x = vector2Int[0].x;
                                         md.size.y = vector2Int[0].y;
                                         Console.WriteLine(xmlnode.InnerText);
                                         break;
-                                    case 3:
+                                    case "textureFileName":
                                         md.textureFileName = xmlnode.InnerText;
                                         Console.WriteLine(xmlnode.InnerText);
                                         break;
                                     default:
                                         break;
                                 }
-                                mvalue++;
                             }
                             ++value;
                         }

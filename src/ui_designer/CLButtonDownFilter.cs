@@ -124,23 +124,25 @@ namespace ui_designer
                         }
                         break;
                     }
-                // Right button down. Unlike the other cases this one does not check the window
-                // handle, so a right click anywhere in the application opens the form's context
-                // menu.
+                // Right button down, handled only when the message is for the engine window. It
+                // opens the form's context menu at the click.
                 case 0x0204:
                     {
-                        int x = m.LParam.ToInt32() & 0xFFFF;
-                        int y = m.LParam.ToInt32() >> 16 & 0xFFFF;
-                        form.openContextMenu(x, y);
-                        // cocos2dx 内部鼠标点击处理
-                        MouseEventArgs e = new MouseEventArgs(MouseButtons.Right, 1, x, y, 1);
-                        bool b = curShowUiObj.onMouseDown(curShowUiObj, e);
-                        if (!b)
+                        if (((int)m.HWnd) == CocosApi.GetHWnd())
                         {
-                            if (e.Button == MouseButtons.Right)
+                            int x = m.LParam.ToInt32() & 0xFFFF;
+                            int y = m.LParam.ToInt32() >> 16 & 0xFFFF;
+                            form.openContextMenu(x, y);
+                            // cocos2dx 内部鼠标点击处理
+                            MouseEventArgs e = new MouseEventArgs(MouseButtons.Right, 1, x, y, 1);
+                            bool b = curShowUiObj.onMouseDown(curShowUiObj, e);
+                            if (!b)
                             {
-                                lastMovex = e.X;
-                                lastMovey = e.Y;
+                                if (e.Button == MouseButtons.Right)
+                                {
+                                    lastMovex = e.X;
+                                    lastMovey = e.Y;
+                                }
                             }
                         }
                         break;
