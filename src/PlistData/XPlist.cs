@@ -231,8 +231,6 @@ namespace PlistData
                                                     fr.offset.x = vector2Int[0].x;
                                                     fr.offset.y = vector2Int[0].y;
                                                     break;
-                                                case "rotated":
-                                                    break;
                                                 case "sourceColorRect":
                                                     parseParentheses(xmldictkey.InnerText, vector2Int);
                                                     fr.sourceColorRect.srcPoint.x = vector2Int[0].x;
