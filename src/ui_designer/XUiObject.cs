@@ -356,7 +356,7 @@ namespace ui_designer
         {
             if (e.Button == MouseButtons.Right)
             {
-                UiHelper.getInstance().openContextMeunTrip(this, e.X, e.Y);
+                UiHelper.getInstance().openContextMenuStrip(this, e.X, e.Y);
             }
         }
 

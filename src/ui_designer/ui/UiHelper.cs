@@ -42,7 +42,7 @@ namespace ui_designer.ui
         /// <summary>
         /// Called with the node under a right click and the point in that node's coordinates.
         /// </summary>
-        public void openContextMeunTrip(XUiObject uiObject, int x, int y)
+        public void openContextMenuStrip(XUiObject uiObject, int x, int y)
         {
             contextMenuUiObj = uiObject;
             contextMenuPt = new Point(x, y);
