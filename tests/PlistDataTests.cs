@@ -8,10 +8,10 @@ public class PlistDataTests
     [Fact]
     public void SampleFramesAndMetadataAreRead()
     {
-        Farames farames = plistParse.XParsePlist(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data/sample.plist"));
-        Assert.Equal(2, farames.frames.Count);
+        Frames frames = plistParse.XParsePlist(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data/sample.plist"));
+        Assert.Equal(2, frames.frames.Count);
 
-        Frame offset = farames.frames[0];
+        Frame offset = frames.frames[0];
         Assert.Equal("hero_idle.png", offset.name);
         Assert.Equal(new[] { 2, 2, 64, 96 }, new[] { offset.frameRect.srcPoint.x, offset.frameRect.srcPoint.y, offset.frameRect.width, offset.frameRect.height });
         Assert.Equal(new[] { -3, -5 }, new[] { offset.offset.x, offset.offset.y });
@@ -19,7 +19,7 @@ public class PlistDataTests
         Assert.Equal(new[] { 0, 0, 64, 96 }, new[] { offset.sourceColorRect.srcPoint.x, offset.sourceColorRect.srcPoint.y, offset.sourceColorRect.width, offset.sourceColorRect.height });
         Assert.Equal(new[] { 64, 96 }, new[] { offset.sourceSize.x, offset.sourceSize.y });
 
-        Frame rotated = farames.frames[1];
+        Frame rotated = frames.frames[1];
         Assert.Equal("hero_jump.png", rotated.name);
         Assert.Equal(new[] { 68, 2, 80, 60 }, new[] { rotated.frameRect.srcPoint.x, rotated.frameRect.srcPoint.y, rotated.frameRect.width, rotated.frameRect.height });
         Assert.Equal(new[] { 2, 1 }, new[] { rotated.offset.x, rotated.offset.y });
@@ -27,10 +27,10 @@ public class PlistDataTests
         Assert.Equal(new[] { 1, 13, 60, 80 }, new[] { rotated.sourceColorRect.srcPoint.x, rotated.sourceColorRect.srcPoint.y, rotated.sourceColorRect.width, rotated.sourceColorRect.height });
         Assert.Equal(new[] { 68, 96 }, new[] { rotated.sourceSize.x, rotated.sourceSize.y });
 
-        Assert.Equal(2, farames.metadata.format);
-        Assert.Equal("hero.png", farames.metadata.realTextureFileName);
-        Assert.Equal(new[] { 256, 128 }, new[] { farames.metadata.size.x, farames.metadata.size.y });
-        Assert.Equal("hero.png", farames.metadata.textureFileName);
+        Assert.Equal(2, frames.metadata.format);
+        Assert.Equal("hero.png", frames.metadata.realTextureFileName);
+        Assert.Equal(new[] { 256, 128 }, new[] { frames.metadata.size.x, frames.metadata.size.y });
+        Assert.Equal("hero.png", frames.metadata.textureFileName);
 
         // A format 1 frame has no rotated key; each value still goes to the field its key names.
         Frame unrotated = plistParse.XParsePlist(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data/format1.plist")).frames[0];

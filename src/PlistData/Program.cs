@@ -10,8 +10,8 @@ namespace PlistData
         /// </summary>
         static void Main(string[] args)
         {
-            Farames farames = plistParse.XParsePlist(args[0]);
-            foreach (Frame frame in farames.frames)
+            Frames frames = plistParse.XParsePlist(args[0]);
+            foreach (Frame frame in frames.frames)
             {
                 Console.WriteLine("name :  " + frame.name);
                 Console.WriteLine("frame");
@@ -24,11 +24,11 @@ namespace PlistData
                 Console.WriteLine("sourceSize");
                 Vector2.logMyself(frame.sourceSize);
             }
-            Console.WriteLine("format :  " + farames.metadata.format);
-            Console.WriteLine("realTextureFileName :  " + farames.metadata.realTextureFileName);
+            Console.WriteLine("format :  " + frames.metadata.format);
+            Console.WriteLine("realTextureFileName :  " + frames.metadata.realTextureFileName);
             Console.WriteLine("size");
-            Vector2.logMyself(farames.metadata.size);
-            Console.WriteLine("textureFileName :  " + farames.metadata.textureFileName);
+            Vector2.logMyself(frames.metadata.size);
+            Console.WriteLine("textureFileName :  " + frames.metadata.textureFileName);
         }
     }
 }

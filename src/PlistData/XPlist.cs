@@ -42,9 +42,9 @@ namespace PlistData
     /// <summary>
     /// Result of parsing one sprite sheet: a frame list and the sheet metadata.
     /// </summary>
-    class Farames
+    class Frames
     {
-        public Farames()
+        public Frames()
         {
             frames = new List<Frame>();
             metadata = new Metadata();
@@ -145,13 +145,13 @@ namespace PlistData
         /// Reads a sprite-sheet plist. The first dict under the root is taken as frames and the
         /// next as metadata. Each value goes to the field its key names; other keys are skipped.
         /// </summary>
-        public static Farames XParsePlist(String fliename)
+        public static Frames XParsePlist(String fileName)
         {
-            Farames farames = new Farames();
+            Frames frames = new Frames();
             XmlDocument doc = new XmlDocument();
             // With no resolver, external DTDs and entities are not fetched.
             doc.XmlResolver = null;
-            doc.Load(fliename);
+            doc.Load(fileName);
             XmlNodeList nodeList = doc.GetElementsByTagName("dict");
             XmlNodeList xnl2 = nodeList[0].ChildNodes;
             int i = 0;
@@ -162,10 +162,10 @@ namespace PlistData
                     if (xn2.Name == "dict")
                     {
                         i = 1;
-                        XmlNodeList frames = xn2.ChildNodes;
+                        XmlNodeList frameNodes = xn2.ChildNodes;
                         int value = 0;
                         Frame fr = null;
-                        foreach (XmlNode xmlnode in frames)
+                        foreach (XmlNode xmlnode in frameNodes)
                         {
                             // Plist dicts alternate key and value, so even children are frame
                             // names and odd children are frame dicts.
@@ -251,7 +251,7 @@ namespace PlistData
                                     }
                                     ++valued;
                                 }
-                                farames.frames.Add(fr);
+                                frames.frames.Add(fr);
                             }
                             ++value;
                         }
@@ -301,12 +301,12 @@ namespace PlistData
                             }
                             ++value;
                         }
-                        farames.metadata = md;
+                        frames.metadata = md;
                     }
                 }
             }
 
-            return farames;
+            return frames;
         }
     }
 }
