@@ -153,16 +153,16 @@ namespace PlistData
             doc.XmlResolver = null;
             doc.Load(fileName);
             XmlNodeList nodeList = doc.GetElementsByTagName("dict");
-            XmlNodeList xnl2 = nodeList[0].ChildNodes;
+            XmlNodeList rootNodes = nodeList[0].ChildNodes;
             int i = 0;
-            foreach (XmlNode xn2 in xnl2)
+            foreach (XmlNode rootNode in rootNodes)
             {
                 if (i == 0)
                 {
-                    if (xn2.Name == "dict")
+                    if (rootNode.Name == "dict")
                     {
                         i = 1;
-                        XmlNodeList frameNodes = xn2.ChildNodes;
+                        XmlNodeList frameNodes = rootNode.ChildNodes;
                         int value = 0;
                         Frame fr = null;
                         foreach (XmlNode xmlnode in frameNodes)
@@ -179,26 +179,25 @@ namespace PlistData
                             {
                                 XmlNodeList framesdict = xmlnode.ChildNodes;
                                 int valued = 0;
-                                bool bXRect = false;
+                                bool bRotated = false;
                                 string key = "";
                                 foreach (XmlNode xmldictkey in framesdict)
                                 {
                                     if (valued % 2 == 0)
                                     {
-                                        string InnerText = xmldictkey.InnerText;
-                                        key = InnerText;
+                                        key = xmldictkey.InnerText;
                                         // The key before a value marks whether it is the rotated
                                         // flag. rotated is read from the value element's tag name.
-                                        if (InnerText == "rotated")
+                                        if (key == "rotated")
                                         {
-                                            bXRect = true;
+                                            bRotated = true;
                                         }
                                     }
                                     else
                                     {
-                                        if (bXRect)
+                                        if (bRotated)
                                         {
-                                            bXRect = false;
+                                            bRotated = false;
                                             if (xmldictkey.Name == "false")
                                             {
                                                 fr.rotated = false;
@@ -259,11 +258,11 @@ namespace PlistData
                 }
                 else if (i == 1)
                 {
-                    if (xn2.Name == "dict")
+                    if (rootNode.Name == "dict")
                     {
                         int value = 0;
                         string mkey = "";
-                        XmlNodeList metadatas = xn2.ChildNodes;
+                        XmlNodeList metadatas = rootNode.ChildNodes;
                         Metadata md = new Metadata();
                         foreach (XmlNode xmlnode in metadatas)
                         {
