@@ -11,13 +11,13 @@ public class PlistDataTests
         Frames frames = plistParse.XParsePlist(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data/sample.plist"));
         Assert.Equal(2, frames.frames.Count);
 
-        Frame offset = frames.frames[0];
-        Assert.Equal("hero_idle.png", offset.name);
-        Assert.Equal(new[] { 2, 2, 64, 96 }, new[] { offset.frameRect.srcPoint.x, offset.frameRect.srcPoint.y, offset.frameRect.width, offset.frameRect.height });
-        Assert.Equal(new[] { -3, -5 }, new[] { offset.offset.x, offset.offset.y });
-        Assert.False(offset.rotated);
-        Assert.Equal(new[] { 0, 0, 64, 96 }, new[] { offset.sourceColorRect.srcPoint.x, offset.sourceColorRect.srcPoint.y, offset.sourceColorRect.width, offset.sourceColorRect.height });
-        Assert.Equal(new[] { 64, 96 }, new[] { offset.sourceSize.x, offset.sourceSize.y });
+        Frame idle = frames.frames[0];
+        Assert.Equal("hero_idle.png", idle.name);
+        Assert.Equal(new[] { 2, 2, 64, 96 }, new[] { idle.frameRect.srcPoint.x, idle.frameRect.srcPoint.y, idle.frameRect.width, idle.frameRect.height });
+        Assert.Equal(new[] { -3, -5 }, new[] { idle.offset.x, idle.offset.y });
+        Assert.False(idle.rotated);
+        Assert.Equal(new[] { 0, 0, 64, 96 }, new[] { idle.sourceColorRect.srcPoint.x, idle.sourceColorRect.srcPoint.y, idle.sourceColorRect.width, idle.sourceColorRect.height });
+        Assert.Equal(new[] { 64, 96 }, new[] { idle.sourceSize.x, idle.sourceSize.y });
 
         Frame rotated = frames.frames[1];
         Assert.Equal("hero_jump.png", rotated.name);
