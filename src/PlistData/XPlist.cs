@@ -179,25 +179,18 @@ namespace PlistData
                             {
                                 XmlNodeList framesdict = xmlnode.ChildNodes;
                                 int valued = 0;
-                                bool bRotated = false;
                                 string key = "";
                                 foreach (XmlNode xmldictkey in framesdict)
                                 {
                                     if (valued % 2 == 0)
                                     {
                                         key = xmldictkey.InnerText;
-                                        // The key before a value marks whether it is the rotated
-                                        // flag. rotated is read from the value element's tag name.
-                                        if (key == "rotated")
-                                        {
-                                            bRotated = true;
-                                        }
                                     }
                                     else
                                     {
-                                        if (bRotated)
+                                        // rotated is read from the value element's tag name.
+                                        if (key == "rotated")
                                         {
-                                            bRotated = false;
                                             if (xmldictkey.Name == "false")
                                             {
                                                 fr.rotated = false;
